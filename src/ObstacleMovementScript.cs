@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ObstacleMovementScript : MonoBehaviour
+{
+	
+	
+	void Start ()
+	{
+	}
+	
+	void Update ()
+	{
+		
+	}
+}
