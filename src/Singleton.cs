@@ -188,7 +188,7 @@ public class Singleton : MonoBehaviour {
 		}
 	}
 
-	public void PostScore(int score) {
+	public void PostScore(long score) {
 		GetComponent<LeaderboardManager>().PostScore(score);
 
 	}
