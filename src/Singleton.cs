@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -66,6 +67,7 @@ public class Singleton : MonoBehaviour {
     }
 
 	public void OpenShop() {
+		SceneManager.LoadScene ("Shop");
 	}
 
 
@@ -207,7 +209,7 @@ public class Singleton : MonoBehaviour {
 	}
 
 	public void ShowTopScores() {
-
+		GetComponent<LeaderboardManager>().ShowLeaderboard();
 	}
 
 }

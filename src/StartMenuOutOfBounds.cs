@@ -3,17 +3,19 @@ using UnityEngine;
 public class StartMenuOutOfBounds : MonoBehaviour
 {
 	public GameObject[]		gameObjects;
-	private Transform[]		startTransforms;
+	private Vector3[]		startPositions;
 	private Quaternion[]	startRotations;
 	
 	
 	void Start ()
 	{
-		startTransforms = new Transform[gameObjects.Length];
+		startPositions = new Vector3[gameObjects.Length];
+		startRotations = new Quaternion[gameObjects.Length];
 		int i = 0;
 		foreach (GameObject go in gameObjects)
 		{
-			startTransforms[i] = go.transform;
+			startPositions[i] = go.transform.position;
+			startRotations[i] = go.transform.rotation;
 			i++;
 		}
 		
@@ -31,8 +33,8 @@ public class StartMenuOutOfBounds : MonoBehaviour
 		{
 			if (!go.GetComponent<Renderer>().isVisible)
 			{
-				go.transform.position = startTransforms[i].position;
-				go.transform.rotation = startTransforms[i].rotation;
+				go.transform.position = startPositions[i];
+				go.transform.rotation = startRotations[i];
 			}
 			i++;
 		}

@@ -63,6 +63,9 @@ public class UnlocksScript : MonoBehaviour {
 	}
 
 	void UnlockRandomCubeColors() {
+		if (obstacleMaterial != null) {
+			obstacleMaterial.color = new Color (Random.value, Random.value, Random.value);
+		}
 	}
 
 
