@@ -61,11 +61,16 @@ namespace UnityEngine {
 			return new Vector3(r.x, r.y, r.z);
 		}
 
-		// Angles from 0 to 360, in the order Euler takes them.
-		public Vector3 eulerAngles => new Vector3(
-			Degrees(MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
-			Degrees(MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))),
-			Degrees(MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+		// Angles from 0 to 360, in the order Euler takes them; looking straight up or down, z is 0.
+		public Vector3 eulerAngles {
+			get {
+				float sinX = 2 * (w * x - y * z);
+				if (Math.Abs(sinX) > 0.9999f) return new Vector3(Degrees(MathF.PI / 2 * Math.Sign(sinX)), Degrees(2 * MathF.Atan2(y, w)), 0);
+				return new Vector3(Degrees(MathF.Asin(sinX)),
+					Degrees(MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))),
+					Degrees(MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+			}
+		}
 
 		static float Degrees(float radians) => (radians * 180 / MathF.PI + 360) % 360;
 	}
