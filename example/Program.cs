@@ -80,5 +80,5 @@ public static class Program {
 	}
 
 	static string Format(object v) =>
-		v is UnityEngine.Object o ? (o ? o.name : "none") : v is Array a ? "[" + string.Join(", ", a.Cast<object>().Select(Format)) + "]" : v?.ToString() ?? "none";
+		v is Material m ? m.name + " " + m.color : v is UnityEngine.Object o ? (o ? o.name : "none") : v is Array a ? "[" + string.Join(", ", a.Cast<object>().Select(Format)) + "]" : v?.ToString() ?? "none";
 }
