@@ -209,7 +209,7 @@ public class Singleton : MonoBehaviour {
 	}
 
 	public void ShowTopScores() {
-		GetComponent<LeaderboardManager>().ShowLeaderboard();
+		ShowLeaderboard ();
 	}
 
 }
