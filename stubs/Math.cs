@@ -8,6 +8,7 @@ namespace UnityEngine {
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 up => new Vector3(0, 1, 0);
+		public static Vector3 forward => new Vector3(0, 0, 1);
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -87,6 +88,7 @@ namespace UnityEngine {
 		static readonly System.Random random = new System.Random();
 		public static float value => (float)random.NextDouble();
 		public static int Range(int min, int max) => random.Next(min, max);
+		public static float Range(float min, float max) => min + value * (max - min);
 
 		public static Vector3 insideUnitSphere {
 			get {

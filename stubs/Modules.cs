@@ -121,14 +121,21 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public bool loop;
 		public float pitch = 1;
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		bool playing;
+		float playedAt;
+		// A clip that does not loop ends its length of real time after Play.
+		public bool isPlaying => playing && (loop || Time.realtimeSinceStartup < playedAt + clip.length / Math.Abs(pitch));
+		public void Play() {
+			playing = true;
+			playedAt = Time.realtimeSinceStartup;
+		}
+		public void Stop() => playing = false;
 		public void PlayOneShot(AudioClip clip) {
 		}
 	}
 
 	public class AudioClip : Object {
+		public float length;
 	}
 
 	public class Material : Object {

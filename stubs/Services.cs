@@ -19,7 +19,7 @@ namespace UnityEngine.Advertisements {
 		public static ShowResult result = ShowResult.Finished;
 
 		public static void Initialize(string gameId, bool testMode) => isInitialized = true;
-		public static bool IsReady() => isInitialized;
+		public static bool IsReady(string placementId = null) => isInitialized;
 		public static void Show() => Show("video", null);
 
 		public static void Show(string zoneId, ShowOptions options) {

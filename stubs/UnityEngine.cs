@@ -119,6 +119,7 @@ namespace UnityEngine {
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, next = Time.time + time });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
+		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
 		public static void print(object message) => Debug.Log(message);
@@ -138,6 +139,7 @@ namespace UnityEngine {
 			set => localRotation = parent is null ? value : Quaternion.Inverse(parent.rotation) * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
+		public Vector3 forward => rotation * Vector3.forward;
 
 		public void SetParent(Transform p) {
 			Vector3 pos = position;
@@ -221,6 +223,7 @@ namespace UnityEngine {
 			foreach (var rb in Object.FindObjectsOfType<Rigidbody>(false).Where(rb => !rb.isKinematic))
 				rb.transform.position += rb.velocity * Time.deltaTime;
 			foreach (var i in invokes.ToArray()) {
+				if (!invokes.Contains(i)) continue;
 				if (!i.owner) { invokes.Remove(i); continue; }
 				if (Time.time < i.next) continue;
 				Call(i.owner, i.method);
