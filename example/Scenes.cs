@@ -99,7 +99,7 @@ public static class Scenes {
 
 		var obstacles = Make("ObstacleEmitter");
 		obstacles.transform.position = new Vector3(8, 1, 0);
-		obstacles.transform.eulerAngles = new Vector3(20, 0, 0);
+		obstacles.transform.eulerAngles = new Vector3(0, 270, 0);
 		obstacles.AddComponent<ParticleSystem>().startSpeed = 5;
 		var diamonds = Make("DiamondEmitter");
 		diamonds.transform.position = new Vector3(-8, 1, 0);

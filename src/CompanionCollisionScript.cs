@@ -14,12 +14,12 @@ public class CompanionCollisionScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pushes this body away from obstacle particles; the direction comes from the negated emitter
-	/// rotation.
+	/// Pushes this body away from obstacle particles, the way the emitter faces and its particles
+	/// fly.
 	/// </summary>
 	void OnParticleCollision(GameObject other) {
 		if (other == obstacleParticleSystem) {
-			Vector3 collVelocity = -other.GetComponent<ParticleSystem> ().transform.eulerAngles;
+			Vector3 collVelocity = other.GetComponent<ParticleSystem> ().transform.forward;
 			// Force scales with the emitter's current start speed, so it grows as the level speeds
 			// up.
 			Vector3 forceToAdd = collVelocity * other.GetComponent<ParticleSystem>().startSpeed/5;

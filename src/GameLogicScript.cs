@@ -44,6 +44,7 @@ public class GameLogicScript : MonoBehaviour {
 	public GameObject[] pointsTexts;
 
 	int diamondsPicked;
+	int bonusScore;
 	float diamondEmissionRate;
 	float totalScore;
 	float scoreMultiplier;
@@ -106,8 +107,7 @@ public class GameLogicScript : MonoBehaviour {
 		notGameOver = true;
 		notGameWon = true;
 
-		// Ticks once a second for the countdown sound; it is never cancelled, so it keeps ticking
-		// through play.
+		// Ticks once a second for the countdown sound; Beat cancels it when the countdown ends.
 		InvokeRepeating ("Beat", 1, 1);
 
 		// Every 5 seconds obstacles speed up, diamonds spawn more often and the score multiplier
@@ -120,6 +120,10 @@ public class GameLogicScript : MonoBehaviour {
 	void Beat() {
 		if (audiox != null) {
 			audiox.PlayOneShot (startCountSound);
+		}
+		if (Time.timeSinceLevelLoad >= 3) {
+			countingDown = false;
+			CancelInvoke ("Beat");
 		}
 	}
 
@@ -151,9 +155,9 @@ public class GameLogicScript : MonoBehaviour {
 				// Progress runs from 0 after the countdown to 1 at timeWin; at level 1, 11.5 s
 				// gives 8.5/17 = 0.5.
 				progSlider.value = ((Time.timeSinceLevelLoad-3) / (timeWin-3));
-				// Seconds survived plus 2 per diamond, times the multiplier; 10 s and 3 diamonds
-				// at 1.1 gives 17.
-				score = (int)(scoreMultiplier * ((Time.timeSinceLevelLoad-3)+(diamondsPicked*2)));
+				// Seconds survived plus 2 per diamond, times the multiplier, plus what AddScore
+				// gave; 10 s and 3 diamonds at 1.1 gives 17.
+				score = (int)(scoreMultiplier * ((Time.timeSinceLevelLoad-3)+(diamondsPicked*2))) + bonusScore;
 			}
 
 			if (scoreTexts.Length > 0) {
@@ -369,6 +373,7 @@ public class GameLogicScript : MonoBehaviour {
 	/// Reached by SendMessage from PSScoreIncrementScript.
 	/// </summary>
 	void AddScore(int points) {
+		bonusScore += points;
 		score += points;
 	}
 }

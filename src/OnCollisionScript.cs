@@ -36,7 +36,7 @@ public class OnCollisionScript : MonoBehaviour {
 			//Handle Sound
 			audiox.PlayOneShot(obstacleHitSound);
 
-			Vector3 collVelocity = -other.GetComponent<ParticleSystem> ().transform.eulerAngles;
+			Vector3 collVelocity = other.GetComponent<ParticleSystem> ().transform.forward;
 			Vector3 forceToAdd = collVelocity * other.GetComponent<ParticleSystem>().startSpeed/5;
 			rb.AddForce (forceToAdd);
 		}

@@ -54,6 +54,9 @@ public class ShopManager : MonoBehaviour
 	
 	void Update ()
 	{	
+		if (instantiatedObjects.Count == 0) {
+			return;
+		}
 		GameObject currentHighlitedItem = instantiatedObjects[highlightedIndex];
 		
 		currentHighlitedItem.transform.eulerAngles += Vector3.up;

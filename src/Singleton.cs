@@ -102,7 +102,7 @@ public class Singleton : MonoBehaviour {
 		ShowOptions options = new ShowOptions();
 		options.resultCallback = RewardedAdCallback;
 
-        if (Advertisement.isInitialized && Advertisement.IsReady()) {
+        if (Advertisement.isInitialized && Advertisement.IsReady(zone)) {
 			Debug.Log ("Showing rewarded ad");
             Advertisement.Show(zone, options);
             // A rewarded ad also uses up the interstitial slot, so no interstitial follows it

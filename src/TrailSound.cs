@@ -18,9 +18,12 @@ public class TrailSound : MonoBehaviour {
 
 	void				Update () {
 		if (activator.emission.enabled && !(activated)) {
+			source.loop = true;
 			source.Play();
 			activated = true;
-		} else if (!(activator.emission.enabled && activated)) {
+		} else if (!(activator.emission.enabled) && activated && source.loop) {
+			// The sound ends with its current pass, and one wait is started for it.
+			source.loop = false;
 			StartCoroutine(WaitSoundStopped());
 		}
 		
@@ -31,7 +34,7 @@ public class TrailSound : MonoBehaviour {
 			yield return new WaitForSeconds (0.2f);
 		}
 		source.Stop();
-		source.pitch = Random.Range (-1, 2);
+		source.pitch = Random.Range (0.5f, 1.5f);
 		activated = false;
 	}
 }

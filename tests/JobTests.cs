@@ -127,8 +127,8 @@ public class JobTests {
 		Assert.NotEqual(10f, cam.position.y);
 		Run("wait 0.3");
 		Assert.Equal(new Vector3(0, 10, 0).ToString(), cam.position.ToString());
-		// -(20, 0, 0) x speed 5 / 5, as a force over one physics step.
-		Assert.Equal(-20 * 0.02f, Get<Rigidbody>("Player").velocity.x, 4);
+		// The way the emitter faces, (-1, 0, 0), x speed 5 / 5, as a force over one physics step.
+		Assert.Equal("(-0.02, 0.00, 0.00)", Get<Rigidbody>("Player").velocity.ToString());
 		Run("hit Player DiamondEmitter", "wait 3.35");
 		Assert.Equal(2, Score);
 	}
@@ -139,7 +139,7 @@ public class JobTests {
 		Run("hit Chicken DiamondEmitter");
 		Assert.Equal(0, Get<Rigidbody>("Chicken").velocity.x);
 		Run("hit Chicken ObstacleEmitter");
-		Assert.Equal(-20 * 0.02f, Get<Rigidbody>("Chicken").velocity.x, 4);
+		Assert.Equal("(-0.02, 0.00, 0.00)", Get<Rigidbody>("Chicken").velocity.ToString());
 	}
 
 	[Fact]
@@ -149,6 +149,9 @@ public class JobTests {
 		int before = Score;
 		Run("hit ScoreZone ObstacleEmitter");
 		Assert.Equal(before + 1, Score);
+		// The point stays when the score is next worked out, at multiplier 1.05.
+		Run("wait 0.3");
+		Assert.Equal((int)(1.05f * Get<Slider>("ProgressSlider").value * 17) + 1, Score);
 	}
 
 	[Fact]
@@ -324,7 +327,16 @@ public class JobTests {
 		Assert.Equal(21, cam.eulerAngles.y, 0);
 		Run("click MenuController OnPlayClick", "wait 0.1");
 		Assert.Equal("(90.00, 0.00, 0.00)", Find("Shadow").transform.eulerAngles.ToString());
-		Assert.True(Get<AudioSource>("DragEffect").isPlaying);
+		var trail = Get<AudioSource>("DragEffect");
+		Assert.True(trail.isPlaying);
+		var emission = Get<ParticleSystem>("DragEffect").emission;
+		emission.enabled = false;
+		Run("wait 0.5");
+		Assert.False(trail.isPlaying);
+		Assert.True(trail.pitch > 0);
+		emission.enabled = true;
+		Run("wait 0.1");
+		Assert.True(trail.isPlaying);
 	}
 
 	[Fact]
