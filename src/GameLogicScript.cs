@@ -234,7 +234,7 @@ public class GameLogicScript : MonoBehaviour {
 			newPoints = oldsavedPoints + score;
 			PlayerPrefs.SetInt ("Points", newPoints);
 			if (Singleton.Instance != null) {
-				Singleton.Instance.PostScore ((long)score);
+				Singleton.Instance.PostScore (score);
 			}
 			if (Singleton.Instance != null) {
 				if (score > 100) {
@@ -299,7 +299,7 @@ public class GameLogicScript : MonoBehaviour {
 			PlayerPrefs.SetInt ("Points", newPoints);
 			PlayerPrefs.Save ();
 			if (Singleton.Instance != null) {
-				Singleton.Instance.PostScore ((long)score);
+				Singleton.Instance.PostScore (score);
 			}
 			if (Singleton.Instance != null) {
 				if (score > 100) {

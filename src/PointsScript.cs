@@ -28,7 +28,7 @@ public class PointsScript : MonoBehaviour {
 			// One particle per 100 points, capped at 1000; 25,000 points gives 250.
 			particleDragEffect.GetComponent<ParticleSystem> ().maxParticles = Mathf.Min (points / 100, 1000);
 			ParticleSystem.EmissionModule em = particleDragEffect.GetComponent<ParticleSystem> ().emission;
-			em.rate = new ParticleSystem.MinMaxCurve ((float)Mathf.Min (points / 100, 1000));
+			em.rate = new ParticleSystem.MinMaxCurve (Mathf.Min (points / 100, 1000));
 		}
 	}
 }
